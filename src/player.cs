@@ -590,7 +590,7 @@ public class Player : MonoBehaviour
             // in height and its center drops from 0.4 to -4.
             Speed = Ani.GetBool("Crouch") ? 10.0f : 25.0f;
             Run_Time = 1.0f;
-            Audio.PLAY_SOUND(Ani.GetBool("Crouch") ? Sound.E_Sound.SIT : Sound.E_Sound.STAND);
+            Audio.PLAY_SOUND(Ani.GetBool("Crouch") ? Sound.E_Sound.SIT : Sound.E_Sound.GET_UP);
             GetComponent<BoxCollider>().size = 
             new Vector3(GetComponent<BoxCollider>().size.x, Ani.GetBool("Crouch") ? 10.0f : 18.0f, GetComponent<BoxCollider>().size.z);
             GetComponent<BoxCollider>().center = 
