@@ -75,8 +75,13 @@ public static class Commands
                 break;
             case "click":
                 Button b = Find(rest)?.GetComponent<Button>();
-                if (b != null) b.onClick.Invoke();
-                else Engine.Out.WriteLine("no button named " + rest);
+                if (b == null)
+                {
+                    Engine.Out.WriteLine("no button named " + rest);
+                    return;
+                }
+                Event_System.Input.Enqueue(b.onClick.Invoke);
+                Wait(1);
                 break;
             case "set":
                 Set(name, last);
@@ -109,8 +114,12 @@ public static class Commands
         if (d == null && s == null) Engine.Out.WriteLine("no dropdown or slider named " + name);
         else if (Number(value, out float v))
         {
-            if (d != null) d.value = (int)v;
-            else s.value = v;
+            Event_System.Input.Enqueue(() =>
+            {
+                if (d != null) d.value = (int)v;
+                else s.value = v;
+            });
+            Wait(1);
         }
     }
 
@@ -135,6 +144,22 @@ public static class Commands
             }
             if (c is Animator a) parts.Add("clip=" + a.GetCurrentAnimatorClipInfo(0)[0].clip.name);
             Engine.Out.WriteLine("  " + c.GetType().Name + " " + string.Join(" ", parts));
+        }
+    }
+}
+
+/// <summary>
+/// Delivers the host's clicks and choices in a frame's Update, as Unity's event system does.
+/// </summary>
+public class Event_System : MonoBehaviour
+{
+    public static readonly Queue<Action> Input = new Queue<Action>();
+
+    void Update()
+    {
+        while (Input.Count > 0)
+        {
+            Input.Dequeue()();
         }
     }
 }

@@ -7,10 +7,19 @@ public static class Scenes
 {
     public static void Register()
     {
-        Engine.Register_Scene("IntroScene", Intro_Scene.Build_Scene);
-        Engine.Register_Scene("LogoScene", () => { });
-        Engine.Register_Scene("LoadingScene", () => { });
-        Engine.Register_Scene("GameScene", () => { });
-        Engine.Register_Scene("ResultScene", () => { });
+        Add("IntroScene", Intro_Scene.Build_Scene);
+        Add("LogoScene", Logo_Scene.Build_Scene);
+        Add("LoadingScene", Loading_Scene.Build_Scene);
+        Add("GameScene", () => { });
+        Add("ResultScene", Result_Scene.Build_Scene);
+    }
+
+    static void Add(string name, System.Action build)
+    {
+        Engine.Register_Scene(name, () =>
+        {
+            build();
+            Build.Make("EventSystem").AddComponent<Event_System>();
+        });
     }
 }

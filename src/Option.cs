@@ -105,9 +105,7 @@ public class Option : MonoBehaviour
             Da.text = s.Replace("point", ".");
             Audio_Mode.options.Add(Da);
         }
-        // This assigns the raw enum value without the -1 offset used above, so the selected entry
-        // is one past the current speaker mode.
-        Audio_Mode.value = (int)AudioSettings.GetConfiguration().speakerMode;
+        Audio_Mode.value = (int)AudioSettings.GetConfiguration().speakerMode - 1;
         //아래 조건문은 GameScene에서만 작동하는 조건문입니다.
         if (SceneManager.GetActiveScene().name == "GameScene")
         {

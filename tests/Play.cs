@@ -22,6 +22,7 @@ public static class Play
         ChangeView.Change = 0;
         VALUE.Number = 100;
         Engine.Reset();
+        Event_System.Input.Clear();
         Engine.Out = Output = new StringWriter();
         Commands.Start(scene);
     }

@@ -130,9 +130,9 @@ namespace UnityEngine
         {
             new Resolution { width = 1280, height = 720 }, new Resolution { width = 1600, height = 900 }, new Resolution { width = 1920, height = 1080 }
         };
-        public static int width { get; private set; }
-        public static int height { get; private set; }
-        public static FullScreenMode fullScreenMode { get; private set; }
+        public static int width { get; private set; } = 1920;
+        public static int height { get; private set; } = 1080;
+        public static FullScreenMode fullScreenMode { get; private set; } = FullScreenMode.FullScreenWindow;
         internal static void Reset() { SetResolution(1920, 1080, FullScreenMode.FullScreenWindow); }
         public static void SetResolution(int width, int height, FullScreenMode mode)
         {
