@@ -130,7 +130,7 @@ public static class Commands
     /// </summary>
     static void Show(GameObject o)
     {
-        Engine.Out.WriteLine(o.name + " active=" + o.activeInHierarchy + " position=" + o.transform.position + " tag=" + o.tag + " layer=" + o.layer);
+        Engine.Out.WriteLine(o.name + " active=" + o.activeInHierarchy + " position=" + o.transform.position + " rotation=" + o.transform.eulerAngles + " tag=" + o.tag + " layer=" + o.layer);
         foreach (Component c in o.GetComponents<Component>().Where(c => !(c is Transform)))
         {
             List<string> parts = new List<string>();
@@ -140,7 +140,7 @@ public static class Commands
                 if (t == null || !(Simple.Contains(t) || t.IsEnum) || m.Name == "name" || m.Name == "tag") continue;
                 if (m is PropertyInfo p && (p.GetIndexParameters().Length > 0 || !p.CanRead)) continue;
                 object v = m is FieldInfo f ? f.GetValue(c) : ((PropertyInfo)m).GetValue(c);
-                parts.Add(m.Name + "=" + (v is float x ? x.ToString("0.###", CultureInfo.InvariantCulture) : v));
+                parts.Add(m.Name + "=" + (v is float x ? x.ToString("0.###", CultureInfo.InvariantCulture) : v?.ToString().Replace("\n", "\\n")));
             }
             if (c is Animator a) parts.Add("clip=" + a.GetCurrentAnimatorClipInfo(0)[0].clip.name);
             Engine.Out.WriteLine("  " + c.GetType().Name + " " + string.Join(" ", parts));

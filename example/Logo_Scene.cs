@@ -24,7 +24,7 @@ public static class Logo_Scene
             Build.Audio("Track_" + i, logo.Sound, 3 + i);
         }
         AudioSource click = Build.Audio("Click", title.transform, 0.3f);
-        Option_Panel.Build_Panel(o, canvas.transform);
+        o.Setting_Image = Option_Panel.Build_Panel(o, "Setting_Image", canvas.transform);
         Sync_Button("Keep", o.Setting_Image.transform, o.Setting_Image.GetComponent<Image>(), click);
         o.Credit = Panel("Credit", canvas.transform, click);
         o.Quit = Panel("Quit", canvas.transform, click);

@@ -17,19 +17,18 @@ public static class Option_Panel
     /// <summary>
     /// A dropdown holding the entries a scene file would hold, wired to its handler.
     /// </summary>
-    static Dropdown Dropdown(string name, Transform parent, string[] entries, int value, UnityAction changed)
+    public static Dropdown Dropdown(string name, Transform parent, string[] entries, int value, UnityAction changed)
     {
         Dropdown d = Build.Ui(name, parent).AddComponent<Dropdown>();
         d.options.AddRange(entries.Select(e => new Dropdown.OptionData { text = e }));
         d.value = value;
-        d.onValueChanged.AddListener(v => changed());
+        if (changed != null) d.onValueChanged.AddListener(v => changed());
         return d;
     }
 
-    public static void Build_Panel(Option o, Transform canvas)
+    public static GameObject Build_Panel(Option o, string name, Transform canvas)
     {
-        Image setting = Build.Image("Setting_Image", canvas, new Color(0.1f, 0.1f, 0.1f, 0.9f));
-        o.Setting_Image = setting.gameObject;
+        Image setting = Build.Image(name, canvas, new Color(0.1f, 0.1f, 0.1f, 0.9f));
         o.ui = Build.Image("Frame", setting.transform, new Color(0.3f, 0.8f, 1));
         o.Done = Build.Image("Done", setting.transform, new Color(0.3f, 0.8f, 1));
         Click(o.Done.gameObject, o.Setting_Done);
@@ -50,5 +49,6 @@ public static class Option_Panel
         o.BGM.value = AudioListener.volume;
         o.BGM.onValueChanged.AddListener(v => o.Change_Audio());
         setting.gameObject.SetActive(false);
+        return setting.gameObject;
     }
 }

@@ -10,7 +10,7 @@ public static class Scenes
         Add("IntroScene", Intro_Scene.Build_Scene);
         Add("LogoScene", Logo_Scene.Build_Scene);
         Add("LoadingScene", Loading_Scene.Build_Scene);
-        Add("GameScene", () => { });
+        Add("GameScene", Game_Scene.Build_Scene);
         Add("ResultScene", Result_Scene.Build_Scene);
     }
 

@@ -12,7 +12,7 @@ public class Intro_Tests
         Assert.True(Play.Get<Image>("Gauge").fillAmount > 0.7f);
         Play.Type("wait 200");
         Assert.Equal("LogoScene", Play.Scene);
-        Assert.Equal(0, Engine.Errors);
+        Play.No_Errors();
     }
 
     [Fact]
@@ -32,7 +32,7 @@ public class Intro_Tests
         Assert.Equal("IntroScene", Play.Scene);
         Play.Type("wait 100");
         Assert.Equal("LogoScene", Play.Scene);
-        Assert.Equal(0, Engine.Errors);
+        Play.No_Errors();
     }
 
     [Fact]
@@ -53,6 +53,6 @@ public class Intro_Tests
         Play.Type("show Nobody", "jump", "hold Nokey", "wait x", "wait 10");
         Assert.Equal(new[] { "scene IntroScene", "no object named Nobody", "unknown command jump", "no key named Nokey", "missing number: x" },
             Play.Output.ToString().TrimEnd().Split('\n'));
-        Assert.Equal(0, Engine.Errors);
+        Play.No_Errors();
     }
 }

@@ -19,7 +19,7 @@ public class Loading_Result_Tests
         Assert.Equal("LoadingScene", Play.Scene);
         Play.Type("wait 10");
         Assert.Equal("GameScene", Play.Scene);
-        Assert.Equal(0, Engine.Errors);
+        Play.No_Errors();
     }
 
     [Fact]
@@ -40,7 +40,7 @@ public class Loading_Result_Tests
         Assert.Equal("ResultScene", Play.Scene);
         Play.Type("wait 2");
         Assert.Equal("LoadingScene", Play.Scene);
-        Assert.Equal(0, Engine.Errors);
+        Play.No_Errors();
     }
 
     [Fact]

@@ -35,6 +35,14 @@ public static class Play
         }
     }
 
+    /// <summary>
+    /// No script threw; the printed lines tell which did.
+    /// </summary>
+    public static void No_Errors()
+    {
+        Assert.True(Engine.Errors == 0, Output.ToString());
+    }
+
     public static T Get<T>(string name) where T : class => GameObject.Find(name).GetComponent<T>();
 
     public static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;

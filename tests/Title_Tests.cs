@@ -35,7 +35,7 @@ public class Title_Tests
         Assert.Equal("LogoScene", Play.Scene);
         Play.Type("wait 40");
         Assert.Equal("LoadingScene", Play.Scene);
-        Assert.Equal(0, Engine.Errors);
+        Play.No_Errors();
     }
 
     [Fact]
@@ -65,7 +65,7 @@ public class Title_Tests
         Play.Type("click Yes");
         Assert.True(Application.Has_Quit);
         Assert.EndsWith("quit", Play.Output.ToString().TrimEnd());
-        Assert.Equal(0, Engine.Errors);
+        Play.No_Errors();
     }
 
     [Fact]
@@ -105,7 +105,7 @@ public class Title_Tests
         Play.Type("click Display", "wait 60");
         Assert.Equal(0.4f, Play.Get<Text>("Audio").color.a, 3);
         Assert.Equal(Play.Get<Text>("Display").color.b, Play.Get<Image>("Done").color.b);
-        Assert.Equal(0, Engine.Errors);
+        Play.No_Errors();
     }
 
     [Fact]

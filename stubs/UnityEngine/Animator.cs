@@ -116,7 +116,7 @@ namespace UnityEngine
             AnimationClip clip = Clip;
             float from = Clip_Time, to = Clip_Time < 0 ? 0 : Clip_Time + dt;
             Clip_Time = to;
-            foreach (AnimationEvent e in clip.Events.Where(e => e.time > from && e.time <= to + 1e-4f).ToList())
+            foreach (AnimationEvent e in clip.Events.Where(e => e.time > from + 1e-4f && e.time <= to + 1e-4f).ToList())
             {
                 if (Clip != clip || Gone) return;
                 Engine.Send_All(gameObject, e.functionName, e.intParameter, false);

@@ -35,6 +35,15 @@ namespace UnityEngine
         public static void Register_Scene(string name, Action build) { Builders[name] = build; }
 
         /// <summary>
+        /// Keeps the object and its children out of the scene, as a prefab to copy.
+        /// </summary>
+        public static GameObject Prefab(GameObject o)
+        {
+            o.Prefab = true;
+            return o;
+        }
+
+        /// <summary>
         /// Puts the engine's own state back as at a program's start; registered scenes stay.
         /// </summary>
         public static void Reset()

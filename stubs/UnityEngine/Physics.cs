@@ -204,7 +204,8 @@ namespace UnityEngine
                         if (o.isTrigger || o.gameObject == r.gameObject) continue;
                         for (int i = 0; i < own.Count; i++)
                         {
-                            if (Overlap(after[i].Min, after[i].Max, min, max) && !Overlap(before[i].Min, before[i].Max, min, max))
+                            // A body may move out of a collider it overlaps, but not sink further into it.
+                            if (Overlap(after[i].Min, after[i].Max, min, max) && (!Overlap(before[i].Min, before[i].Max, min, max) || (a == 1 && r.velocity.y < 0)))
                             {
                                 blocked = true;
                                 touched.Add((own[i], o));
