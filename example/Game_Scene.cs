@@ -24,6 +24,7 @@ public static class Game_Scene
             Stages[i] = Stage(i, map.StartPos);
         }
         map.Ala = Alarm(Stages[2]);
+        Game_Guards.Build_Stage_0(Stages[0].GetChild(2), Build.Make("Drops", Stages[0]).transform);
         Sound sound = Sounds();
         // Scripts start in the order their objects were made: the map and the HUD before the player.
         Player_UI ui = Game_Hud.Build_Hud(canvas.transform, op);

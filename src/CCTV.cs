@@ -25,12 +25,12 @@ public class CCTV : MonoBehaviour
 		this.EndPoint[6] = (this.Light.up * -0.5f - this.Light.right * 0.75f + this.Light.forward * 3f) * 100f;
 		this.EndPoint[7] = (this.Light.up * 0.5f - this.Light.right * 0.75f + this.Light.forward * 8f) * 100f;
 		this.EndPoint[8] = (this.Light.up * 0.5f - this.Light.right * -0.75f + this.Light.forward * 8f) * 100f;
-		// Invisable 2 never sets Offset or sound, so that mode must not reach code that uses them.
+		// Invisable 2 never sets Offset, so that mode must not reach code that uses it.
 		if (this.Invisable != 2)
 		{
 			this.Offset = this.Head.localRotation;
-			this.sound = base.GetComponent<AudioSource>();
 		}
+		this.sound = base.GetComponent<AudioSource>();
 	}
 
 	private void Update()

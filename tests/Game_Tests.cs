@@ -25,6 +25,19 @@ public class Game_Tests
     }
 
     /// <summary>
+    /// Turns and pitches the view onto a point in one frame, as a player moving the mouse.
+    /// </summary>
+    public static void Aim_At(Vector3 target)
+    {
+        Player p = Play.Get<Player>("Player");
+        Vector3 d = target - p.PlayerCam.transform.position;
+        float yaw = System.MathF.Atan2(d.x, d.z) * 180 / System.MathF.PI - p.transform.eulerAngles.y;
+        float pitch = System.MathF.Atan2(-d.y, System.MathF.Sqrt(d.x * d.x + d.z * d.z)) * 180 / System.MathF.PI;
+        float now = p.Offset.localEulerAngles.x;
+        Play.Type("axis Mouse X " + ((yaw % 360 + 540) % 360 - 180), "axis Mouse Y " + ((now > 180 ? now - 360 : now) - pitch), "wait 1", "axis Mouse X 0", "axis Mouse Y 0");
+    }
+
+    /// <summary>
     /// Turns to the lift behind the spawn, presses E and waits for the next stage.
     /// </summary>
     public static void Ride_Lift()

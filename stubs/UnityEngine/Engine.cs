@@ -201,7 +201,7 @@ namespace UnityEngine
             Version++;
             if (obj is GameObject o)
             {
-                o.transform.Attach(null);
+                o.transform.SetParent(null);
                 Mark(o);
             }
             else
