@@ -36,10 +36,18 @@ public class Guard_Tests
         Assert.Equal(90, patrol.transform.eulerAngles.y, 1);
         Assert.True(Play.Get<AudioSource>("Guard_Patrol_Step_0").isPlaying || Play.Get<AudioSource>("Guard_Patrol_Step_1").isPlaying);
         Play.Type("hold W", "wait 32", "release W", "hold D");
+        bool warned = false;
         for (int i = 0; i < 900 && p.Dead == 0; i++)
         {
             Play.Type("wait 1");
+            // Past 0.6 the guard only turns to the player; he dies at 1.
+            if (p.ui.See.color.a >= 0.6f && p.ui.See.color.a < 0.9f && !warned)
+            {
+                warned = true;
+                Assert.Equal(0, p.Dead);
+            }
         }
+        Assert.True(warned);
         Assert.Equal(1, p.Dead);
         Assert.InRange(p.ui.See.color.a, 0.99f, 1);
         AI killer = Guard("Guard_Watch").Ani.GetInteger("Aim") == 2 ? Guard("Guard_Watch") : patrol;
