@@ -39,6 +39,7 @@ public static class Game_Scene
         ui.Bullet_Text = player.Pistol.transform.GetChild(4).GetComponent<TextMesh>();
         player.Panel = Build.Image("Fade_Panel", Build.Ui("Fade", canvas.transform).transform, Color.black);
         player.ending = Ending(Stages[6], canvas.transform);
+        Game_Props.Build_Props(Stages[0].GetChild(2), player, sound, canvas.transform);
     }
 
     static Transform Stage(int i, Transform start)
@@ -139,8 +140,9 @@ public static class Game_Scene
         vol.profile = new PostProcessProfile();
         vol.profile.AddSettings<Vignette>().intensity.value = 0.4f;
         cam.AddComponent<AudioListener>();
-        player.Pistol = Pistol(cam.transform, sound, player);
-        player.Knife = Build.Make("Knife", cam.transform, 1.5f, -2, 3);
+        Transform hands = Build.Make("Hands", cam.transform).transform;
+        player.Pistol = Pistol(hands, sound, player);
+        player.Knife = Build.Make("Knife", hands, 1.5f, -2, 3);
         player.Knife.AddComponent<BoxCollider>().enabled = false;
         player.Knife.SetActive(false);
         return player;
@@ -184,9 +186,9 @@ public static class Game_Scene
         if (start != null) c.Start_On(start, name);
     }
 
-    static GameObject Pistol(Transform cam, Sound sound, Player player)
+    static GameObject Pistol(Transform hands, Sound sound, Player player)
     {
-        GameObject pistol = Build.Make("Pistol", cam, 1.5f, -2, 3);
+        GameObject pistol = Build.Make("Pistol", hands, 1.5f, -2, 3);
         pistol.layer = 15;
         pistol.AddComponent<BoxCollider>().enabled = false;
         Animator ani = pistol.AddComponent<Animator>();

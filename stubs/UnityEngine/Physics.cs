@@ -201,7 +201,7 @@ namespace UnityEngine
                     bool blocked = false;
                     foreach (var (o, min, max) in World())
                     {
-                        if (o.isTrigger || o.gameObject == r.gameObject) continue;
+                        if (o.isTrigger || o.attachedRigidbody == r) continue;
                         for (int i = 0; i < own.Count; i++)
                         {
                             // A body may move out of a collider it overlaps, but not sink further into it.
