@@ -50,7 +50,7 @@ public class Game_Tests
 
     public static void Near(Vector3 expected, Vector3 actual)
     {
-        Assert.True(Vector3.Distance(expected, actual) < 0.1f, expected + " != " + actual);
+        Assert.True((expected - actual).magnitude < 0.1f, expected + " != " + actual);
     }
 
     [Fact]

@@ -29,8 +29,6 @@ namespace UnityEngine
         internal readonly List<(string Parameter, int Value, string Clip)> Starts = new List<(string, int, string)>();
         public string Entry = "Idle";
 
-        public AnimationClip[] animationClips => Clips.Values.ToArray();
-
         /// <summary>
         /// Declares a clip; then names the clip that follows it, else it holds at its end.
         /// </summary>

@@ -226,7 +226,6 @@ namespace UnityEngine
         public static void Load(string name)
         {
             Pending_Scene = null;
-            if (Pending_Async != null) Pending_Async.isDone = true;
             Pending_Async = null;
             if (!Builders.TryGetValue(name, out Action build))
             {
@@ -289,6 +288,5 @@ namespace UnityEngine
         internal string Scene;
         public float progress { get; internal set; }
         public bool allowSceneActivation = true;
-        public bool isDone { get; internal set; }
     }
 }

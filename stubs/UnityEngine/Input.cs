@@ -13,7 +13,7 @@ namespace UnityEngine
         Mouse0, Mouse1, Mouse2
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {

@@ -21,7 +21,6 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => o != null;
         public override bool Equals(object o) => ReferenceEquals(this, o);
         public override int GetHashCode() => base.GetHashCode();
 
@@ -55,7 +54,6 @@ namespace UnityEngine
         string Tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -184,12 +182,12 @@ namespace UnityEngine
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
 
-        public Vector3 TransformPoint(Vector3 p)
+        internal Vector3 TransformPoint(Vector3 p)
         {
             Vector3 v = Position + Rotation * Vector3.Scale(Scale, p);
             return Parent is null ? v : Parent.TransformPoint(v);
         }
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 v = Quaternion.Inverse(Rotation) * ((Parent is null ? p : Parent.InverseTransformPoint(p)) - Position);
             return new Vector3(v.x / Scale.x, v.y / Scale.y, v.z / Scale.z);

@@ -66,7 +66,7 @@ namespace UnityEngine
         internal override Vector3 Size => new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2);
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
@@ -76,7 +76,7 @@ namespace UnityEngine
         public bool isKinematic;
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            velocity += mode == ForceMode.Impulse ? force / mass : force * Time.fixedDeltaTime / mass;
+            velocity += force / mass;
         }
         public void MoveRotation(Quaternion rotation) { transform.rotation = rotation; }
     }
@@ -84,7 +84,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; internal set; }
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit
@@ -183,7 +182,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            float dt = Time.fixedDeltaTime;
+            float dt = Time.deltaTime;
             var touched = new HashSet<(Collider, Collider)>();
             foreach (Rigidbody r in Engine.Live_Components<Rigidbody>().ToList())
             {

@@ -23,7 +23,7 @@ namespace UnityEngine
             Offsets = new Dictionary<string, Vector2>(source.Offsets);
         }
         public bool HasProperty(string name) => Colors.ContainsKey(name) || Floats.ContainsKey(name);
-        public Color GetColor(string name) => Colors.TryGetValue(name, out Color c) ? c : Color.clear;
+        public Color GetColor(string name) => Colors.TryGetValue(name, out Color c) ? c : new Color(0, 0, 0, 0);
         public void SetColor(string name, Color value) { Colors[name] = value; }
         public float GetFloat(string name) => Floats.TryGetValue(name, out float f) ? f : 0;
         public void SetFloat(string name, float value) { Floats[name] = value; }

@@ -82,7 +82,6 @@ namespace UnityEngine.UI
 
     public class Slider : MonoBehaviour
     {
-        public float minValue, maxValue = 1;
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();
         float Value;
         public float value
@@ -90,7 +89,7 @@ namespace UnityEngine.UI
             get { return Value; }
             set
             {
-                float v = Mathf.Clamp(value, minValue, maxValue);
+                float v = Mathf.Clamp01(value);
                 if (v == Value) return;
                 Value = v;
                 onValueChanged.Invoke(v);
