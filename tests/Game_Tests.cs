@@ -9,49 +9,7 @@ using Xunit;
 /// </summary>
 public class Game_Tests
 {
-    /// <summary>
-    /// Starts GameScene and waits out the loading animation.
-    /// </summary>
-    public static Player Begin()
-    {
-        Play.Start("GameScene");
-        Play.Type("wait 220");
-        return Play.Get<Player>("Player");
-    }
-
-    public static void Turn(float degrees)
-    {
-        Play.Type("axis Mouse X " + degrees / 10, "wait 10", "axis Mouse X 0");
-    }
-
-    /// <summary>
-    /// Turns and pitches the view onto a point in one frame, as a player moving the mouse.
-    /// </summary>
-    public static void Aim_At(Vector3 target)
-    {
-        Player p = Play.Get<Player>("Player");
-        Vector3 d = target - p.PlayerCam.transform.position;
-        float yaw = System.MathF.Atan2(d.x, d.z) * 180 / System.MathF.PI - p.transform.eulerAngles.y;
-        float pitch = System.MathF.Atan2(-d.y, System.MathF.Sqrt(d.x * d.x + d.z * d.z)) * 180 / System.MathF.PI;
-        float now = p.Offset.localEulerAngles.x;
-        Play.Type("axis Mouse X " + ((yaw % 360 + 540) % 360 - 180), "axis Mouse Y " + ((now > 180 ? now - 360 : now) - pitch), "wait 1", "axis Mouse X 0", "axis Mouse Y 0");
-    }
-
-    /// <summary>
-    /// Turns to the lift behind the spawn, presses E and waits for the next stage.
-    /// </summary>
-    public static void Ride_Lift()
-    {
-        Turn(180);
-        Play.Type("press E", "wait 110");
-    }
-
     static string Text(string name) => Play.Get<Text>(name).text;
-
-    public static void Near(Vector3 expected, Vector3 actual)
-    {
-        Assert.True((expected - actual).magnitude < 0.1f, expected + " != " + actual);
-    }
 
     [Fact]
     public void The_Level_Starts_After_Loading_At_Stage_0_With_Mission_Ammo_And_Number()
@@ -65,7 +23,7 @@ public class Game_Tests
         Play.Type("wait 40");
         Assert.Null(GameObject.Find("Loading_Overlay"));
         Assert.True(Player_UI.Loading_done);
-        Near(new Vector3(0, 8.6f, 0), GameObject.Find("Player").transform.position);
+        Play.Near(new Vector3(0, 8.6f, 0), GameObject.Find("Player").transform.position);
         Assert.Equal("CHAPTER\n\nDO YOUR BEST", Text("Mission"));
         Assert.Equal("9 \\ 18", Text("Bullet_Count"));
         Assert.Equal("No." + VALUE.Number, Text("Number"));
@@ -75,14 +33,14 @@ public class Game_Tests
     [Fact]
     public void Walk_Look_Run_And_Crouch()
     {
-        Player p = Begin();
+        Player p = Play.Begin();
         Play.Type("hold W", "wait 1");
         Assert.True(Play.Get<AudioSource>("Walk_0").isPlaying || Play.Get<AudioSource>("Walk_1").isPlaying);
         Play.Type("wait 49");
         Assert.Equal(25, p.transform.position.z, 0);
         Play.Type("hold LeftShift", "wait 20", "release LeftShift", "release W", "wait 1");
         Assert.InRange(p.transform.position.z, 44, 46);
-        Turn(90);
+        Play.Turn(90);
         Assert.Equal(90, p.transform.eulerAngles.y, 1);
         Play.Type("axis Mouse Y -2", "wait 10", "axis Mouse Y 0");
         Assert.True(p.Offset.localRotation.x > 0.1f);
@@ -103,7 +61,7 @@ public class Game_Tests
     [Fact]
     public void V_Switches_Knife_And_Pistol_And_Steps_The_Icons()
     {
-        Player p = Begin();
+        Player p = Play.Begin();
         Play.Type("press V", "wait 30");
         Assert.True(p.Knife.activeSelf);
         Assert.False(p.Pistol.activeSelf);
@@ -119,10 +77,10 @@ public class Game_Tests
     [Fact]
     public void A_Shot_Takes_A_Round_And_Leaves_A_Spark_A_Hole_A_Sound_And_A_Cartridge()
     {
-        Begin();
+        Play.Begin();
         Play.Type("press Mouse0", "wait 20");
         Assert.Equal("8 \\ 18", Text("Bullet_Count"));
-        Near(new Vector3(0, 15.6f, 59), GameObject.Find("Spark(Clone)").transform.position);
+        Play.Near(new Vector3(0, 15.6f, 59), GameObject.Find("Spark(Clone)").transform.position);
         Assert.Equal("Wall_0", GameObject.Find("Bullet_Hole(Clone)").transform.parent.name);
         Assert.True(Play.Get<AudioSource>("Metal_Hit").isPlaying);
         Assert.True(Play.Get<AudioSource>("Fire").isPlaying);
@@ -136,7 +94,7 @@ public class Game_Tests
     [Fact]
     public void R_Swaps_The_Magazine_And_Tops_It_Up_From_The_Reserve()
     {
-        Player p = Begin();
+        Player p = Play.Begin();
         Play.Type("press Mouse0", "wait 20", "press Mouse0", "wait 20", "press R", "wait 40");
         Assert.Equal(1, p.Magazine_Trash_Can.transform.childCount);
         Assert.NotNull(p.Magazine_Trash_Can.transform.GetChild(0).GetComponent<Rigidbody>());
@@ -152,7 +110,7 @@ public class Game_Tests
     [Fact]
     public void A_Short_Reserve_Fills_The_Magazine_With_What_Is_Left_And_A_Click_Reloads_When_Empty()
     {
-        Player p = Begin();
+        Player p = Play.Begin();
         p.ui.Bullet_Lit = 2;
         for (int i = 0; i < 9; i++)
         {
@@ -169,35 +127,35 @@ public class Game_Tests
     [Fact]
     public void The_Lift_Takes_The_Player_Stage_By_Stage_And_The_Last_One_Ends_The_Game()
     {
-        Player p = Begin();
+        Player p = Play.Begin();
         p.ui.Player_Hp = 0.5f;
-        Turn(180);
+        Play.Turn(180);
         Assert.Equal("Press E", Text("Press_E"));
         Play.Type("press E", "wait 110");
         Assert.Equal(1, p.Map.Stage);
         Assert.False(Game_Scene.Stages[0].gameObject.activeSelf);
-        Near(new Vector3(1000, 8.6f, 0), p.transform.position);
+        Play.Near(new Vector3(1000, 8.6f, 0), p.transform.position);
         Assert.Equal("CHAPTER\n\nKEEP STEALTH", Text("Mission"));
         Assert.Equal("2", Play.Get<TextMesh>("Lift_Number_1").text);
         Assert.Equal(0.6f, p.ui.Player_Hp, 3);
         for (int i = 2; i <= 6; i++)
         {
-            Ride_Lift();
+            Play.Ride_Lift();
         }
         Assert.Equal(6, p.Map.Stage);
         Assert.True(Play.Get<AudioSource>("Music_3").isPlaying);
         Assert.Equal(0, Play.Get<AudioSource>("Music_0").volume);
         Play.No_Errors();
-        Ride_Lift();
+        Play.Ride_Lift();
         Assert.Equal("ResultScene", Play.Scene);
     }
 
     [Fact]
     public void The_Lift_Button_Is_Ignored_Until_The_Stage_Change_Is_Over_And_Power_Stops_At_Full()
     {
-        Player p = Begin();
+        Player p = Play.Begin();
         p.ui.Player_Hp = 0.95f;
-        Turn(180);
+        Play.Turn(180);
         Play.Type("press E", "wait 20", "press E", "wait 88");
         Assert.Equal(1, p.Map.Stage);
         Assert.Equal(1, p.ui.Player_Hp);
@@ -206,7 +164,7 @@ public class Game_Tests
     [Fact]
     public void Escape_Pauses_And_The_Menu_Resumes_Opens_Settings_Sets_The_Reticle_And_Quits()
     {
-        Begin();
+        Play.Begin();
         Play.Type("press Escape");
         Assert.True(ChangeView.Pause);
         Assert.True(Cursor.visible);
@@ -234,7 +192,7 @@ public class Game_Tests
     [Fact]
     public void The_Hud_Shows_Power_Pulses_When_Low_Shows_The_Map_And_Kills_At_No_Power()
     {
-        Player p = Begin();
+        Player p = Play.Begin();
         Assert.Equal("Power :  100 %", Text("Power"));
         p.ui.Player_Hp = 0.1f;
         Play.Type("wait 10");
@@ -261,10 +219,10 @@ public class Game_Tests
     [Fact]
     public void The_Ending_Drops_The_Box_Types_The_Command_Shows_The_Messages_And_Opens_The_Title()
     {
-        Begin();
+        Play.Begin();
         for (int i = 1; i <= 6; i++)
         {
-            Ride_Lift();
+            Play.Ride_Lift();
         }
         Play.Type("wait 120");
         Assert.Equal(24.3f, GameObject.Find("Box").transform.position.y, 1);

@@ -11,7 +11,7 @@ public class Guard_Tests
 
     static void Shoot_At(Vector3 target)
     {
-        Game_Tests.Aim_At(target);
+        Play.Aim_At(target);
         Play.Type("press Mouse0", "wait 20");
     }
 
@@ -28,9 +28,9 @@ public class Guard_Tests
     [Fact]
     public void The_Patrol_Walks_Its_Waypoints_And_A_Guard_That_Sees_The_Player_Kills_Him()
     {
-        Player p = Game_Tests.Begin();
+        Player p = Play.Begin();
         AI patrol = Guard("Guard_Patrol");
-        Game_Tests.Near(new Vector3(150, 0, 40), patrol.transform.position);
+        Play.Near(new Vector3(150, 0, 40), patrol.transform.position);
         Assert.Equal(0, patrol.transform.eulerAngles.y, 1);
         Play.Type("wait 60");
         Assert.Equal(90, patrol.transform.eulerAngles.y, 1);
@@ -64,7 +64,7 @@ public class Guard_Tests
     [Fact]
     public void Body_Shots_Take_A_Quarter_A_Head_Shot_Kills_And_The_Kill_Gives_Power_Back()
     {
-        Player p = Game_Tests.Begin();
+        Player p = Play.Begin();
         p.ui.Player_Hp = 0.5f;
         AI talk = Guard("Guard_Talk");
         Shoot_At(Body("Guard_Talk"));
@@ -91,9 +91,9 @@ public class Guard_Tests
     [InlineData(3, false)]
     public void The_Gun_Drops_Only_On_Some_Kills(int seed, bool dropped)
     {
-        Game_Tests.Begin();
+        Play.Begin();
         Random.InitState(seed);
-        Game_Tests.Aim_At(GameObject.Find("Guard_Talk_Head").transform.position);
+        Play.Aim_At(GameObject.Find("Guard_Talk_Head").transform.position);
         Play.Type("press Mouse0", "wait 60");
         Assert.Null(GameObject.Find("Guard_Talk"));
         Assert.Equal(dropped, GameObject.Find("Guard_Talk_Gun") != null);
@@ -102,7 +102,7 @@ public class Guard_Tests
     [Fact]
     public void A_Wounded_Patrol_Sparks_At_Half_And_Smokes_At_A_Quarter()
     {
-        Game_Tests.Begin();
+        Play.Begin();
         Enter_East_Room(10);
         AI patrol = Guard("Guard_Patrol");
         Shoot_At(Body("Guard_Patrol"));
@@ -119,8 +119,8 @@ public class Guard_Tests
     [Fact]
     public void A_Knife_Takedown_Holds_The_Guard_Plays_Its_Events_And_Frees_The_Player()
     {
-        Player p = Game_Tests.Begin();
-        Game_Tests.Turn(45);
+        Player p = Play.Begin();
+        Play.Turn(45);
         Play.Type("press V", "wait 30");
         Assert.Equal("On Target", Play.Get<Text>("Press_E").text);
         Play.Type("press E");
@@ -141,8 +141,8 @@ public class Guard_Tests
     [Fact]
     public void A_Pistol_Takedown_Fires_A_Round()
     {
-        Player p = Game_Tests.Begin();
-        Game_Tests.Turn(45);
+        Player p = Play.Begin();
+        Play.Turn(45);
         Play.Type("press E", "wait 100");
         Assert.Equal("8 \\ 18", p.ui.NowBullet.text);
         Assert.Null(GameObject.Find("Guard_Talk"));
@@ -151,7 +151,7 @@ public class Guard_Tests
     [Fact]
     public void Cameras_Sweep_And_Pause_Spin_And_Blink()
     {
-        Game_Tests.Begin();
+        Play.Begin();
         Transform sweep = Play.Get<CCTV>("CCTV_Sweep").Head, spin = Play.Get<CCTV>("CCTV_Spin").Head;
         GameObject lens = Play.Get<CCTV>("CCTV_Blink").Light_Offset.gameObject;
         float y = spin.localEulerAngles.y;
@@ -176,7 +176,7 @@ public class Guard_Tests
     [Fact]
     public void A_Cameras_Sight_Kills_Like_A_Guards()
     {
-        Player p = Game_Tests.Begin();
+        Player p = Play.Begin();
         Play.Type("hold A", "wait 20", "release A", "hold S", "wait 20", "release S", "hold A", "wait 160", "release A", "hold W", "wait 14", "release W", "wait 150");
         Assert.True(p.Dead > 0);
         Assert.Equal(-60, p.Dead_Pos.x);
@@ -187,7 +187,7 @@ public class Guard_Tests
     [Fact]
     public void A_Shot_Out_Camera_Stops_Droops_Sparks_And_Fades()
     {
-        Game_Tests.Begin();
+        Play.Begin();
         CCTV cam = Play.Get<CCTV>("CCTV_Sweep");
         Shoot_At(cam.transform.GetChild(1).GetChild(0).position);
         Assert.True(cam.Off);
@@ -205,9 +205,9 @@ public class Guard_Tests
     [Fact]
     public void A_Blinking_Camera_Shot_Out_Droops_Too()
     {
-        Game_Tests.Begin();
+        Play.Begin();
         CCTV cam = Play.Get<CCTV>("CCTV_Blink");
-        Game_Tests.Turn(-90);
+        Play.Turn(-90);
         Play.Type("press Mouse0", "wait 100");
         Assert.True(cam.Off);
         Assert.Equal(23, cam.off_Rot.localEulerAngles.x, 1);
@@ -217,9 +217,9 @@ public class Guard_Tests
     [Fact]
     public void Firing_On_Stage_2_Sets_The_Alarm_Off_And_The_Player_Dies_Facing_It()
     {
-        Player p = Game_Tests.Begin();
-        Game_Tests.Ride_Lift();
-        Game_Tests.Ride_Lift();
+        Player p = Play.Begin();
+        Play.Ride_Lift();
+        Play.Ride_Lift();
         Alarm alarm = p.Map.Ala;
         Play.Type("press Mouse0", "wait 2");
         Assert.True(alarm.Alert);
@@ -239,7 +239,7 @@ public class Guard_Tests
     [Fact]
     public void Shots_Flicker_The_Lamp_Break_Glass_Burst_The_Pillow_Splinter_Wood_And_Swap_The_Vase()
     {
-        Game_Tests.Begin();
+        Play.Begin();
         Top_Light lamp = Play.Get<Top_Light>("Lamp");
         Shoot_At(lamp.transform.position);
         Assert.True(lamp.Off);

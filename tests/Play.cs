@@ -46,4 +46,46 @@ public static class Play
     public static T Get<T>(string name) where T : class => GameObject.Find(name).GetComponent<T>();
 
     public static string Scene => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+
+    /// <summary>
+    /// Starts GameScene and waits out the loading animation.
+    /// </summary>
+    public static Player Begin()
+    {
+        Start("GameScene");
+        Type("wait 220");
+        return Get<Player>("Player");
+    }
+
+    public static void Turn(float degrees)
+    {
+        Type("axis Mouse X " + degrees / 10, "wait 10", "axis Mouse X 0");
+    }
+
+    /// <summary>
+    /// Turns and pitches the view onto a point in one frame, as a player moving the mouse.
+    /// </summary>
+    public static void Aim_At(Vector3 target)
+    {
+        Player p = Get<Player>("Player");
+        Vector3 d = target - p.PlayerCam.transform.position;
+        float yaw = System.MathF.Atan2(d.x, d.z) * 180 / System.MathF.PI - p.transform.eulerAngles.y;
+        float pitch = System.MathF.Atan2(-d.y, System.MathF.Sqrt(d.x * d.x + d.z * d.z)) * 180 / System.MathF.PI;
+        float now = p.Offset.localEulerAngles.x;
+        Type("axis Mouse X " + ((yaw % 360 + 540) % 360 - 180), "axis Mouse Y " + ((now > 180 ? now - 360 : now) - pitch), "wait 1", "axis Mouse X 0", "axis Mouse Y 0");
+    }
+
+    /// <summary>
+    /// Turns to the lift behind the spawn, presses E and waits for the next stage.
+    /// </summary>
+    public static void Ride_Lift()
+    {
+        Turn(180);
+        Type("press E", "wait 110");
+    }
+
+    public static void Near(Vector3 expected, Vector3 actual)
+    {
+        Assert.True((expected - actual).magnitude < 0.1f, expected + " != " + actual);
+    }
 }

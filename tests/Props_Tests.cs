@@ -14,9 +14,9 @@ public class Props_Tests
     /// </summary>
     static Player Into_Hall()
     {
-        Player p = Game_Tests.Begin();
+        Player p = Play.Begin();
         Play.Type("hold D", "wait 20", "release D", "hold S", "wait 60", "release S");
-        Game_Tests.Turn(90);
+        Play.Turn(90);
         Play.Type("wait 10");
         return p;
     }
@@ -55,7 +55,7 @@ public class Props_Tests
         Assert.True(Play.Get<AudioSource>("Unlock").isPlaying);
         Assert.False(door.Need_Key);
         Assert.Equal(Color.green, door.Locked_Color.material.GetColor("_EmissionColor"));
-        Game_Tests.Turn(90);
+        Play.Turn(90);
         Play.Type("wait 10");
         Assert.Equal(0, p.ui.Press_E.color.a);
         Play.No_Errors();
@@ -110,7 +110,7 @@ public class Props_Tests
     [Fact]
     public void The_Drone_Is_Thrown_Driven_Jumps_Lands_Hacks_The_Lock_And_Comes_Back()
     {
-        Player p = Game_Tests.Begin();
+        Player p = Play.Begin();
         Play.Type("press Q", "wait 100");
         Assert.True(ChangeView.Drone);
         Assert.True(p.DroneCam.enabled && !p.PlayerCam.enabled);
@@ -152,7 +152,7 @@ public class Props_Tests
     [Fact]
     public void Letting_Go_Of_E_Before_The_Bar_Is_Full_Leaves_The_Lock_Shut()
     {
-        Game_Tests.Begin();
+        Play.Begin();
         Play.Type("press Q", "wait 360", "hold E", "wait 100", "release E", "wait 5");
         Hero hero = Play.Get<Hero>("Drone");
         Assert.Equal(0, hero.Hack_I.fillAmount);
@@ -162,7 +162,7 @@ public class Props_Tests
     [Fact]
     public void A_Flat_Jump_Never_Lands_And_An_Empty_Battery_Ends_Control()
     {
-        Game_Tests.Begin();
+        Play.Begin();
         ChangeView.DroneHp = 0.05f;
         Play.Type("press Q", "wait 360", "hold S", "press Space", "wait 60", "release S");
         Hero hero = Play.Get<Hero>("Drone");
@@ -182,7 +182,7 @@ public class Props_Tests
     [Fact]
     public void The_Decorations_Move_Chart_Bars_Move_Bars_Screen_Noise_Hologram_And_A_Thrown_Knife()
     {
-        Game_Tests.Begin();
+        Play.Begin();
         Play.Type("hold Tab", "wait 20");
         Assert.True(Play.Get<Image>("Chart_Bar_0").fillAmount > 0 || Play.Get<Image>("Chart_Bar_1").fillAmount > 0);
         Assert.Equal(19, GameObject.Find("Map_Piece").transform.eulerAngles.y, 0);
