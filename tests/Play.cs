@@ -59,7 +59,7 @@ public static class Play
 
     public static void Turn(float degrees)
     {
-        Type("axis Mouse X " + degrees / 10, "wait 10", "axis Mouse X 0");
+        Type("axis Mouse X " + Number(degrees / 10), "wait 10", "axis Mouse X 0");
     }
 
     /// <summary>
@@ -72,7 +72,7 @@ public static class Play
         float yaw = System.MathF.Atan2(d.x, d.z) * 180 / System.MathF.PI - p.transform.eulerAngles.y;
         float pitch = System.MathF.Atan2(-d.y, System.MathF.Sqrt(d.x * d.x + d.z * d.z)) * 180 / System.MathF.PI;
         float now = p.Offset.localEulerAngles.x;
-        Type("axis Mouse X " + ((yaw % 360 + 540) % 360 - 180), "axis Mouse Y " + ((now > 180 ? now - 360 : now) - pitch), "wait 1", "axis Mouse X 0", "axis Mouse Y 0");
+        Type("axis Mouse X " + Number((yaw % 360 + 540) % 360 - 180), "axis Mouse Y " + Number((now > 180 ? now - 360 : now) - pitch), "wait 1", "axis Mouse X 0", "axis Mouse Y 0");
     }
 
     /// <summary>
@@ -83,6 +83,8 @@ public static class Play
         Turn(180);
         Type("press E", "wait 110");
     }
+
+    static string Number(float f) => f.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
     public static void Near(Vector3 expected, Vector3 actual)
     {
