@@ -66,4 +66,17 @@ public static class Build
     }
 
     public static Color Alpha(Color c, float a) => new Color(c.r, c.g, c.b, a);
+
+    /// <summary>
+    /// A solid box with a renderer, on a layer and tag.
+    /// </summary>
+    public static GameObject Box(string name, Transform parent, Vector3 at, Vector3 size, int layer = 0, string tag = "Untagged")
+    {
+        GameObject o = Build.Make(name, parent, at.x, at.y, at.z);
+        o.layer = layer;
+        o.tag = tag;
+        o.AddComponent<BoxCollider>().size = size;
+        o.AddComponent<Renderer>().material.SetColor("_BaseColor", Color.white);
+        return o;
+    }
 }

@@ -11,20 +11,10 @@ using UnityEngine.AI;
 /// </summary>
 public static class Game_Guards
 {
-    public static GameObject Box(string name, Transform parent, Vector3 at, Vector3 size, int layer = 0, string tag = "Untagged")
-    {
-        GameObject o = Build.Make(name, parent, at.x, at.y, at.z);
-        o.layer = layer;
-        o.tag = tag;
-        o.AddComponent<BoxCollider>().size = size;
-        o.AddComponent<Renderer>().material.SetColor("_BaseColor", Color.white);
-        return o;
-    }
-
     public static void Build_Stage_0(Transform room, Transform drops)
     {
-        Box("Wall_East", room, new Vector3(30, 30, -45), new Vector3(2, 60, 110), 8);
-        Box("Wall_East_North", room, new Vector3(30, 30, 45), new Vector3(2, 60, 30), 8);
+        Build.Box("Wall_East", room, new Vector3(30, 30, -45), new Vector3(2, 60, 110), 8);
+        Build.Box("Wall_East_North", room, new Vector3(30, 30, 45), new Vector3(2, 60, 30), 8);
         Guard("Guard_Talk", room, drops, new Vector3(12, 0, 12), 0, 1, false, new Vector3(12, 0, 12), new Vector3(12, 0, 12));
         Guard("Guard_Patrol", room, drops, new Vector3(150, 0, 0), 0, 0, false, new Vector3(150, 0, 0), new Vector3(150, 0, 40), new Vector3(190, 0, 40));
         Guard("Guard_Watch", room, drops, new Vector3(220, 0, 20), 1, 0, true, new Vector3(220, 0, 20), new Vector3(220, 0, 20));
@@ -33,12 +23,12 @@ public static class Game_Guards
         CCTV("CCTV_Sweep", room, new Vector3(-60, 15.6f, -30), -90, 0);
         CCTV("CCTV_Spin", room, new Vector3(200, 15.6f, -70), 90, 1);
         Lamp(room, Wall_Spot(-15));
-        Box("Window", room, Wall_Spot(-25), new Vector3(4, 4, 1), 0, "Glass");
-        Box("Pillow", room, Wall_Spot(-35), new Vector3(4, 4, 1), 0, "Pillow");
-        Box("Crate", room, Wall_Spot(-45), new Vector3(4, 4, 1), 0, "Wood");
+        Build.Box("Window", room, Wall_Spot(-25), new Vector3(4, 4, 1), 0, "Glass");
+        Build.Box("Pillow", room, Wall_Spot(-35), new Vector3(4, 4, 1), 0, "Pillow");
+        Build.Box("Crate", room, Wall_Spot(-45), new Vector3(4, 4, 1), 0, "Wood");
         Transform set = Build.Make("Vase_Set", room).transform;
         Build.Make("Vase_Broken", set).SetActive(false);
-        Box("Vase", set, Wall_Spot(20), new Vector3(4, 4, 1), 23);
+        Build.Box("Vase", set, Wall_Spot(20), new Vector3(4, 4, 1), 23);
     }
 
     /// <summary>
@@ -48,7 +38,7 @@ public static class Game_Guards
 
     static void Lamp(Transform room, Vector3 at)
     {
-        GameObject lamp = Box("Lamp", room, at, new Vector3(4, 4, 1), 0, "Light");
+        GameObject lamp = Build.Box("Lamp", room, at, new Vector3(4, 4, 1), 0, "Light");
         lamp.GetComponent<Renderer>().material.SetColor("_EmissionColor", Color.yellow);
         Build.Make("Lamp_Light", lamp.transform).AddComponent<Light>().color = Color.yellow;
         lamp.AddComponent<Top_Light>();
@@ -60,7 +50,7 @@ public static class Game_Guards
     /// </summary>
     static AI Guard(string name, Transform room, Transform drops, Vector3 at, int sit, int talk, bool card, params Vector3[] way)
     {
-        GameObject g = Box(name, room, at, new Vector3(6, 18, 6), 18);
+        GameObject g = Build.Box(name, room, at, new Vector3(6, 18, 6), 18);
         g.GetComponent<BoxCollider>().center = new Vector3(0, 9, 0);
         Animator ani = g.AddComponent<Animator>();
         Build.Event(ani.runtimeAnimatorController.Add_Clip("Turn", 1, "Idle"), 0.9f, "End_Point_Final");
@@ -79,25 +69,25 @@ public static class Game_Guards
         {
             ai.EndPos[i] = Build.Make(name + "_Point_" + i, room, way[i].x, way[i].y, way[i].z).transform;
         }
-        GameObject body = Box(name + "_Body", g.transform, new Vector3(0, 7, 0), new Vector3(5, 14, 5), 17);
+        GameObject body = Build.Box(name + "_Body", g.transform, new Vector3(0, 7, 0), new Vector3(5, 14, 5), 17);
         body.AddComponent<Auto_Hp>().Hp = ai;
         ai.C = body.GetComponent<Renderer>();
-        GameObject head = Box(name + "_Head", g.transform, new Vector3(0, 16, 0), new Vector3(4, 4, 4), 17, "Enemy_Head");
+        GameObject head = Build.Box(name + "_Head", g.transform, new Vector3(0, 16, 0), new Vector3(4, 4, 4), 17, "Enemy_Head");
         head.AddComponent<Auto_Hp>().Hp = ai;
         ai.Point_Pos = Build.Make(name + "_Eye", g.transform, 0, 16, 3.5f).transform;
         ai.Point_Pos_2 = Build.Make(name + "_Eye_2", g.transform, 0, 15, 3.5f).transform;
         ai.Audio = Game_Scene.Prefab(name + "_Death");
         ai.Audio.AddComponent<AudioSource>().clip = Build.Clip("Death", 1);
-        ai.Dead_T = Box(name + "_Ragdoll", room, at + new Vector3(0, 9, 0), new Vector3(6, 4, 18));
+        ai.Dead_T = Build.Box(name + "_Ragdoll", room, at + new Vector3(0, 9, 0), new Vector3(6, 4, 18));
         ai.Dead_T.GetComponent<Renderer>().material.SetFloat("Vector1_7ECF6E17", 0);
         ai.Dead_T.AddComponent<Alpha_Sync>();
         Dead_AI dead = ai.Dead_T.AddComponent<Dead_AI>();
         dead.T = g.transform;
         dead.C = ai.C;
         ai.Dead_T.SetActive(false);
-        ai.gun = Box(name + "_Gun", g.transform, new Vector3(3, 8, 0), new Vector3(1, 2, 3), 13, "Ammo").transform;
+        ai.gun = Build.Box(name + "_Gun", g.transform, new Vector3(3, 8, 0), new Vector3(1, 2, 3), 13, "Ammo").transform;
         ai.gun.gameObject.SetActive(false);
-        if (card) ai.Card = Box(name + "_Card", g.transform, new Vector3(-3, 8, 0), new Vector3(1, 1, 0.2f), 0, "Card").transform;
+        if (card) ai.Card = Build.Box(name + "_Card", g.transform, new Vector3(-3, 8, 0), new Vector3(1, 1, 0.2f), 0, "Card").transform;
         ai.Spark = Build.Particle(name + "_Spark", g.transform);
         ai.Smoke = Build.Make(name + "_Smoke", g.transform).AddComponent<ParticleSystem>();
         ai.A = new[] { Build.Audio(name + "_Step_0", g.transform, 0.7f), Build.Audio(name + "_Step_1", g.transform, 0.7f) };
@@ -115,11 +105,11 @@ public static class Game_Guards
         o.AddComponent<AudioSource>().clip = Build.Clip("Servo", 2);
         CCTV c = o.AddComponent<CCTV>();
         c.Invisable = mode;
-        GameObject tail = Box("Tail", o.transform, new Vector3(0, 0, -2), new Vector3(1, 1, 2), 10);
+        GameObject tail = Build.Box("Tail", o.transform, new Vector3(0, 0, -2), new Vector3(1, 1, 2), 10);
         c.off_Rot = Build.Make("Mount", o.transform).transform;
-        GameObject body = Box("body", c.off_Rot, Vector3.zero, new Vector3(2, 2, 2), 10);
+        GameObject body = Build.Box("body", c.off_Rot, Vector3.zero, new Vector3(2, 2, 2), 10);
         c.Head = Build.Make("Head", c.off_Rot).transform;
-        GameObject head = Box("head", c.Head, new Vector3(0, 0, 1.5f), new Vector3(1.5f, 1.5f, 1), 10);
+        GameObject head = Build.Box("head", c.Head, new Vector3(0, 0, 1.5f), new Vector3(1.5f, 1.5f, 1), 10);
         c.Light = Build.Make("Cone", c.Head).transform;
         c.Light_Offset = Build.Make("Lens", c.Head, 0, 0, 2.5f).transform;
         c.Spark = Build.Particle(name + "_Spark", o.transform);

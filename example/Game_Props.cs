@@ -14,13 +14,13 @@ public static class Game_Props
 {
     public static void Build_Props(Transform room, Player player, Sound sound, Transform canvas)
     {
-        Game_Guards.Box("Ammo_Box", room, new Vector3(22, 15.6f, -30), new Vector3(3, 3, 3), 13, "Ammo");
-        Game_Guards.Box("Key_Card", room, new Vector3(22, 15.6f, -40), new Vector3(1, 2, 2), 0, "Card");
+        Build.Box("Ammo_Box", room, new Vector3(22, 15.6f, -30), new Vector3(3, 3, 3), 13, "Ammo");
+        Build.Box("Key_Card", room, new Vector3(22, 15.6f, -40), new Vector3(1, 2, 2), 0, "Card");
         Door key_door = Door("Key_door", room, new Vector3(10, 9, -60), false, true);
-        Game_Guards.Box("Key_Reader", key_door.transform, new Vector3(12, 6.6f, 5), new Vector3(1, 2, 2), 0, "Key");
+        Build.Box("Key_Reader", key_door.transform, new Vector3(12, 6.6f, 5), new Vector3(1, 2, 2), 0, "Key");
         Door("Door_A", room, new Vector3(10, 9, -80), false, false);
         Door lock_door = Door("Lock_door", room, new Vector3(0, 9, 55), true, false);
-        GameObject lock_box = Game_Guards.Box("Lock", lock_door.transform, new Vector3(0, -7, 4), new Vector3(2, 2, 0.4f), 20);
+        GameObject lock_box = Build.Box("Lock", lock_door.transform, new Vector3(0, -7, 4), new Vector3(2, 2, 0.4f), 20);
         lock_box.GetComponent<BoxCollider>().isTrigger = true;
         Vent(room);
         Drone(player, sound, canvas);
@@ -53,7 +53,7 @@ public static class Game_Props
 
     static void Vent(Transform room)
     {
-        GameObject vent = Game_Guards.Box("Vent", room, new Vector3(22, 15.6f, -70), new Vector3(1, 4, 4), 0, "Vent");
+        GameObject vent = Build.Box("Vent", room, new Vector3(22, 15.6f, -70), new Vector3(1, 4, 4), 0, "Vent");
         Animator ani = vent.AddComponent<Animator>();
         Game_Scene.Clip(ani.runtimeAnimatorController, "Open", 1, "Open", "Add");
         vent.AddComponent<Vent>();

@@ -53,10 +53,7 @@ public static class Game_Scene
         floor.AddComponent<Renderer>();
         Lift(i, stage);
         Transform room = Build.Make("Room", stage).transform;
-        GameObject wall = Build.Make("Wall_" + i, room, 0, 30, 60);
-        wall.layer = 8;
-        wall.AddComponent<BoxCollider>().size = new Vector3(600, 60, 2);
-        wall.AddComponent<Renderer>();
+        Build.Box("Wall_" + i, room, new Vector3(0, 30, 60), new Vector3(600, 60, 2), 8);
         Build.Make("Spawn_Point", Build.Make("Spawn", stage).transform, 0, 8.7f, 0);
         stage.gameObject.SetActive(false);
         return stage;
@@ -75,9 +72,7 @@ public static class Game_Scene
         door.A.clip = Build.Clip("Lift", 2);
         door.Stage = Build.Make("Lift_Number_" + i, lift.transform, 0, 20, 0).AddComponent<TextMesh>();
         Transform frame = Build.Make("Frame", Build.Make("Panel", lift.transform).transform).transform;
-        GameObject button = Build.Make("Lift_Button_" + i, frame, 0, 15.6f, 3);
-        button.tag = "Up";
-        button.AddComponent<BoxCollider>().size = new Vector3(3, 3, 1);
+        Build.Box("Lift_Button_" + i, frame, new Vector3(0, 15.6f, 3), new Vector3(3, 3, 1), 0, "Up");
     }
 
     static Alarm Alarm(Transform stage)
@@ -243,9 +238,7 @@ public static class Game_Scene
         Ending e = Build.Make("Ending").AddComponent<Ending>();
         Transform room = stage.GetChild(2);
         e.Box = Build.Make("Box", room, 0, 60, 30).transform;
-        GameObject terminal = Build.Make("Terminal", room, 0, 15.6f, 12);
-        terminal.tag = "Ending";
-        terminal.AddComponent<BoxCollider>().size = new Vector3(4, 4, 1);
+        GameObject terminal = Build.Box("Terminal", room, new Vector3(0, 15.6f, 12), new Vector3(4, 4, 1), 0, "Ending");
         e.T = Build.Make("Terminal_Text", terminal.transform).AddComponent<TextMesh>();
         e.target = Build.Make("Camera_Target", room, 0, 15.6f, 8).transform;
         e.Pos = Build.Make("Camera_Pos", room, 0, 15.6f, 8).transform;
