@@ -56,14 +56,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Counts as its bounding box, upright along y.
+    /// Counts as its bounding box: the engine's default capsule, 1 wide and 2 high.
     /// </summary>
     public class CapsuleCollider : Collider
     {
-        public Vector3 center;
-        public float radius = 0.5f, height = 2;
-        internal override Vector3 Center => center;
-        internal override Vector3 Size => new Vector3(radius * 2, Math.Max(height, radius * 2), radius * 2);
+        internal override Vector3 Size => new Vector3(1, 2, 1);
     }
 
     public enum ForceMode { Impulse }
