@@ -203,9 +203,9 @@ public class Props_Tests
         Assert.Null(GameObject.Find("Thrown_Knife"));
         Play.Type("press Q", "wait 200");
         Material noise = Play.Get<Image>("Noise").material;
-        Assert.NotEqual(0, noise.GetTextureOffset("_MainTex").y);
+        Assert.NotEqual(0, noise.mainTextureOffset.y);
         Play.Type("press Q", "wait 120");
-        Assert.Equal(0, noise.GetTextureOffset("_MainTex").y);
+        Assert.Equal(0, noise.mainTextureOffset.y);
         Play.No_Errors();
     }
 }

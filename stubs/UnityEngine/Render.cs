@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class Shader : Object
     {
-        public static Shader Find(string name) => new Shader { name = name };
     }
 
     public class Material : Object
@@ -28,7 +27,7 @@ namespace UnityEngine
         public float GetFloat(string name) => Floats.TryGetValue(name, out float f) ? f : 0;
         public void SetFloat(string name, float value) { Floats[name] = value; }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 GetTextureOffset(string name) => Offsets.TryGetValue(name, out Vector2 v) ? v : new Vector2(0, 0);
+        internal Vector2 GetTextureOffset(string name) => Offsets.TryGetValue(name, out Vector2 v) ? v : new Vector2(0, 0);
         public void SetTextureOffset(string name, Vector2 value) { Offsets[name] = value; }
     }
 
