@@ -422,7 +422,7 @@ public class Player : MonoBehaviour
             {
                 Map.Up = 2;
                 Audio.PLAY_BACKGROUND_MUSIC(Map.Stage+1);
-                ui.Set_Mission(Map.Stage+1);
+                if(Map.Stage < 6) ui.Set_Mission(Map.Stage+1);
                 Has_Key = false;
                 ui.Recovery_Hp();
             }

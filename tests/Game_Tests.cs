@@ -145,9 +145,9 @@ public class Game_Tests
         Assert.Equal(6, p.Map.Stage);
         Assert.True(Play.Get<AudioSource>("Music_3").isPlaying);
         Assert.Equal(0, Play.Get<AudioSource>("Music_0").volume);
-        Play.No_Errors();
         Play.Ride_Lift();
         Assert.Equal("ResultScene", Play.Scene);
+        Play.No_Errors();
     }
 
     [Fact]
