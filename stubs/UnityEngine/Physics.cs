@@ -87,7 +87,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
     }
@@ -168,7 +167,7 @@ namespace UnityEngine
                 best = enter;
                 Vector3 normal = Vector3.zero;
                 normal[axis] = d[axis] > 0 ? -1 : 1;
-                hit = new RaycastHit { point = origin + d * enter, normal = normal, distance = enter, collider = c };
+                hit = new RaycastHit { point = origin + d * enter, normal = normal, collider = c };
             }
             return hit.collider != null;
         }
