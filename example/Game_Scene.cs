@@ -243,7 +243,7 @@ public static class Game_Scene
         e.target = Build.Make("Camera_Target", room, 0, 15.6f, 8).transform;
         e.Pos = Build.Make("Camera_Pos", room, 0, 15.6f, 8).transform;
         e.A = e.gameObject.AddComponent<AudioSource>();
-        e.A.clip = Build.Clip("Box_Drop", 1);
+        e.A.clip = Build.Clip("Box", 1);
         e.Type_A = new AudioSource[3];
         for (int i = 0; i < 3; i++)
         {

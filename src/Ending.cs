@@ -43,8 +43,8 @@ public class Ending : MonoBehaviour
     {
         if(Box.gameObject.activeInHierarchy)
         {
-            // Play is called every frame while the box is active, so the clip restarts each frame.
-            A.Play();
+            // The clip plays on while the box is active, until the command is entered.
+            if(!A.isPlaying && Idx <= s.Length) A.Play();
             // The box drops 0.3 units per frame until it is no longer above y 24.4; the step is
             // frame-rate dependent.
             if(Box.position.y > 24.4f)

@@ -235,6 +235,7 @@ public class Game_Tests
         Assert.StartsWith("TASKKILL /F /IM BRAINWASHING.EXE", Play.Get<TextMesh>("Terminal_Text").text);
         Play.Type("press Return", "wait 120");
         Assert.StartsWith("PROCESS SHUTDOWN", Play.Get<TextMesh>("Terminal_Text").text);
+        Assert.False(Play.Get<AudioSource>("Ending").isPlaying);
         Play.Type("wait 440");
         Assert.Equal("GOOD JOB BUDDY", Text("Ending_Text"));
         Play.Type("wait 300");
