@@ -137,7 +137,7 @@ public class Hero : MonoBehaviour
   {
     if (NotMove())
     {
-      R.velocity = new Vector3(0, R.velocity.y, 0);
+      if (jump == 0) R.velocity = new Vector3(0, R.velocity.y, 0);
       if (Audio.IS_PLAYING(Sound.E_Drone_Sound.FORWARD)) Audio.STOP_PLAYING_DRONE(Sound.E_Drone_Sound.FORWARD);
       if (Audio.IS_PLAYING(Sound.E_Drone_Sound.BACKWARD)) Audio.STOP_PLAYING_DRONE(Sound.E_Drone_Sound.BACKWARD);
     }

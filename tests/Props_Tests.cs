@@ -164,15 +164,16 @@ public class Props_Tests
     {
         Play.Begin();
         ChangeView.DroneHp = 0.05f;
-        Play.Type("press Q", "wait 360", "hold S", "press Space", "wait 60", "release S");
+        Play.Type("press Q", "wait 400", "axis Mouse X -9", "wait 10", "axis Mouse X 0", "press Space", "wait 60");
         Hero hero = Play.Get<Hero>("Drone");
         Assert.Equal(0, hero.jump);
+        Assert.True(hero.transform.position.x < -30);
         Assert.False(Play.Get<AudioSource>("Drone_Land").isPlaying);
         Play.Type("wait 150");
         Assert.Equal(0, ChangeView.DroneHp);
-        float z = hero.transform.position.z;
+        Vector3 at = hero.transform.position;
         Play.Type("hold S", "wait 20", "release S");
-        Assert.Equal(z, hero.transform.position.z);
+        Assert.Equal(at, hero.transform.position);
         Assert.True(Play.Get<Text>("No_Battery").color.a > 0);
         Play.Type("press Q", "wait 60");
         Assert.False(ChangeView.Drone);
