@@ -63,6 +63,9 @@ public class Hero : MonoBehaviour
 
   private float Hack_Alpha_Speed = 0.05f;
 
+  // Mouse movement summed over frames until the next physics step turns and pitches the drone.
+  private float Mouse_X, Mouse_Y;
+
   #endregion VARIABLES
 
   #region BASIC
@@ -89,6 +92,8 @@ public class Hero : MonoBehaviour
       Cursor.lockState = CursorLockMode.Locked;
       ChangeViewCtrl();
       Holding();
+      Mouse_X += Input.GetAxis("Mouse X");
+      Mouse_Y += Input.GetAxis("Mouse Y");
     }
   }
 
@@ -110,9 +115,10 @@ public class Hero : MonoBehaviour
           Show_Press();
           Sound_Effecet();
         }
-        R.MoveRotation(Quaternion.Euler(0, transform.eulerAngles.y + Input.GetAxis("Mouse X"), 0));
+        R.MoveRotation(Quaternion.Euler(0, transform.eulerAngles.y + Mouse_X, 0));
       }
     }
+    Mouse_X = Mouse_Y = 0;
   }
 
   #endregion BASIC
@@ -324,7 +330,7 @@ public class Hero : MonoBehaviour
 
   void CamClipping()
   {
-    Offset.Rotate(-Input.GetAxis("Mouse Y"), 0, 0);
+    Offset.Rotate(-Mouse_Y, 0, 0);
     
     // Clamps the quaternion x component directly to limit camera pitch; w is left as is, so the
     // rotation is not renormalised.

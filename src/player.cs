@@ -44,6 +44,8 @@ public class Player : MonoBehaviour
     private bool Shot, isReload, Has_Key;
     private Transform Object;
     private float Move_Time, Run_Time, Effect_Time;
+    // Mouse movement summed over frames until the next physics step turns the player and the view.
+    private float Mouse_X, Mouse_Y;
     [HideInInspector] public AI ai;
     private PostProcessVolume Vol;
 
@@ -82,6 +84,8 @@ public class Player : MonoBehaviour
             Ani.enabled = true;
         }
         Ani.SetBool("Load", Player_UI.Loading_done);
+        Mouse_X += Input.GetAxis("Mouse X");
+        Mouse_Y += Input.GetAxis("Mouse Y");
         if(!ending.End && !ChangeView.Pause)
         {
             if (Dead == 0)
@@ -160,6 +164,7 @@ public class Player : MonoBehaviour
             }
             Cast();
         }
+        Mouse_X = Mouse_Y = 0;
     }
 
     private void Low_Dead()
@@ -496,8 +501,8 @@ public class Player : MonoBehaviour
         if(Map.Up == 0)
         {
             R.velocity = transform.rotation * new Vector3(Input.GetAxis("Horizontal") * Speed, R.velocity.y, Input.GetAxis("Vertical") * Speed);
-            R.MoveRotation(Quaternion.Euler(0, transform.eulerAngles.y + Input.GetAxis("Mouse X"), 0));
-            Offset.Rotate(-Input.GetAxis("Mouse Y"), 0, 0);
+            R.MoveRotation(Quaternion.Euler(0, transform.eulerAngles.y + Mouse_X, 0));
+            Offset.Rotate(-Mouse_Y, 0, 0);
             // This clamps the quaternion's x component, not an angle. An x of ±0.5 on a pure pitch
             // rotation is sin(θ/2) = 0.5, so θ is about ±60 degrees.
             if(Offset.localRotation.x < -0.5f) Offset.localRotation = new Quaternion(-0.5f, Offset.localRotation.y, Offset.localRotation.z, Offset.localRotation.w);

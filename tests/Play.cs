@@ -59,7 +59,7 @@ public static class Play
 
     public static void Turn(float degrees)
     {
-        Type("axis Mouse X " + Number(degrees / 10), "wait 10", "axis Mouse X 0");
+        Type("axis Mouse X " + Number(degrees / 10), "wait 10", "axis Mouse X 0", "wait 1");
     }
 
     /// <summary>

@@ -128,7 +128,7 @@ public class Props_Tests
         Assert.False(Play.Get<Door>("Lock_door").Locked);
         Play.Type("hold S", "wait 20", "release S");
         Assert.Equal(49, hero.transform.position.z, 0);
-        Play.Type("axis Mouse X 9", "wait 10", "axis Mouse X 0");
+        Play.Type("axis Mouse X 9", "wait 10", "axis Mouse X 0", "wait 1");
         Assert.Equal(90, hero.transform.eulerAngles.y, 1);
         Play.Type("axis Mouse Y 1", "wait 10", "axis Mouse Y 0", "hold W", "press Space", "release W", "wait 10");
         Assert.Equal(2, hero.jump);
