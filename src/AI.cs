@@ -290,7 +290,7 @@ public class AI : MonoBehaviour
 		this.EndPoint[15] = (base.transform.right * -1f + base.transform.forward * 2.5f) * 400f;
 		this.EndPoint[16] = (base.transform.right * -1f + base.transform.forward * 3f) * 400f;
 		this.EndPoint[17] = (base.transform.right * -1f + base.transform.forward * 3.5f) * 400f;
-		this.EndPoint[18] = (base.transform.right * -1f + base.transform.forward * 4.5f) * 400f;
+		this.EndPoint[18] = (base.transform.right * -1f + base.transform.forward * 4f) * 400f;
 		this.EndPoint[19] = (base.transform.up * -1f + base.transform.forward * 3f) * 500f;
 		this.EndPoint[20] = (base.transform.up + base.transform.forward * 8f) * 500f;
 		this.EndPoint[21] = (base.transform.up * -0.5f - base.transform.right * -0.75f + base.transform.forward * 3f) * 500f;

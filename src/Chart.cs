@@ -19,9 +19,9 @@ public class Chart : MonoBehaviour
 		for (int i = 0; i < this.I.Length; i++)
 		{
 			this.I[i].fillAmount = Mathf.MoveTowards(this.I[i].fillAmount, this.Limit[i], 0.005f);
-			// A new target is chosen only on reaching it when rising; a lower target is reached on
-			// the way down too, since MoveTowards lands on it exactly.
-			if (this.I[i].fillAmount >= this.Limit[i])
+			// A new target is chosen on reaching it, rising or falling, since MoveTowards lands on it
+			// exactly.
+			if (this.I[i].fillAmount == this.Limit[i])
 			{
 				this.Limit[i] = UnityEngine.Random.Range(0f, 0.9f);
 			}

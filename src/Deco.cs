@@ -23,7 +23,7 @@ public class Deco : MonoBehaviour
 		if (!this.NotMove())
 		{
 			this.Img.fillAmount = Mathf.MoveTowards(this.Img.fillAmount, this.v, 0.006f);
-			if (this.Img.fillAmount >= this.v)
+			if (this.Img.fillAmount == this.v)
 			{
 				this.v = UnityEngine.Random.Range(0f, 1f);
 				return;

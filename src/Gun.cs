@@ -119,7 +119,7 @@ public class Gun : MonoBehaviour
 
     public void CreateCartridge()
     {
-        GameObject ob = Instantiate(Cartridge, CartridgeParent.position, CartridgeParent.localRotation, CartridgeParent);
+        GameObject ob = Instantiate(Cartridge, CartridgeParent.position, CartridgeParent.rotation, CartridgeParent);
         // The impulse is scaled by a random 0.3 to 0.7 times -20, i.e. 6 to 14 units along right
         // plus up, so casings spread.
         ob.GetComponent<Rigidbody>().AddForce((CartridgeParent.right * -1 - CartridgeParent.up) * Random.Range(0.3f, 0.7f) * -20f, ForceMode.Impulse);

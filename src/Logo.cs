@@ -63,8 +63,8 @@ public class Logo : MonoBehaviour
                         }
                     }
                 }else{
-                    // Moving off every collider restores the idle gray.
-                    if(T != null){
+                    // Moving off every collider restores the idle gray, unless the button is held.
+                    if(T != null && !Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0)){
                         Color T_Color = new Color(171/255f,171/255f,171/255f);
                         T.GetComponent<Renderer>().material.SetColor("_BaseColor", T_Color);
                         T.GetChild(0).GetComponent<TextMesh>().color = new Color(191/255f,191/255f,191/255f);

@@ -116,8 +116,8 @@ public class Sound : MonoBehaviour
     }
     public bool IS_PLAYING(E_Sound s){
         if(s == E_Sound.WALK){
-            // Checks one random footstep clip only, not both.
-            return Audio[Random.Range(0,2)].isPlaying;
+            // Either footstep clip counts.
+            return Audio[0].isPlaying || Audio[1].isPlaying;
         }else{
             return Audio[(int)s].isPlaying;
         }
