@@ -192,12 +192,11 @@ public class Hero : MonoBehaviour
       {
         if (Hp.fillAmount > 0)
         {
-          // Ceil turns any positive deltaTime into 1, so the last field counts frames rather than
-          // hundredths; it rolls over at 99.
-          RecCtrl[3] += Mathf.Ceil(Time.deltaTime);
-          if (RecCtrl[3] >= 99)
+          // The last field counts hundredths of a second.
+          RecCtrl[3] += Time.deltaTime * 100;
+          if (RecCtrl[3] >= 100)
           {
-            RecCtrl[3] = 0;
+            RecCtrl[3] -= 100;
             RecCtrl[2]++;
             if (RecCtrl[2] >= 60)
             {
@@ -216,7 +215,7 @@ public class Hero : MonoBehaviour
             RecCtrl[0] < 10 ? "0" + RecCtrl[0].ToString() : RecCtrl[0].ToString(), 
             RecCtrl[1] < 10 ? "0" + RecCtrl[1].ToString() : RecCtrl[1].ToString(), 
             RecCtrl[2] < 10 ? "0" + RecCtrl[2].ToString() : RecCtrl[2].ToString(), 
-            RecCtrl[3] < 10 ? "0" + RecCtrl[3].ToString() : RecCtrl[3].ToString()
+            RecCtrl[3] < 10 ? "0" + Mathf.Floor(RecCtrl[3]).ToString() : Mathf.Floor(RecCtrl[3]).ToString()
           };
 
           RecTime.text = result[0] + " : " + result[1] + " : " + result[2] + " : " + result[3];
