@@ -31,7 +31,7 @@ public class Loading : MonoBehaviour
         if (IsDone)
         {
             T += Time.deltaTime;
-            S.fillAmount = T;
+            S.fillAmount = T / 5;
             // Holds the loaded scene for five seconds after loading starts before switching.
             if (T >= 5)
             {

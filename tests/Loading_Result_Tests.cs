@@ -11,7 +11,7 @@ public class Loading_Result_Tests
         Play.Type("wait 30");
         Assert.Equal(0, Play.Get<Image>("Bar").fillAmount);
         Play.Type("wait 70");
-        Assert.InRange(Play.Get<Image>("Bar").fillAmount, 0.5f, 1);
+        Assert.InRange(Play.Get<Image>("Bar").fillAmount, 0.2f, 0.3f);
         Color tv = Play.Get<Light>("TV_Light").color;
         Assert.Equal(Play.Get<Renderer>("TV").material.GetColor("_EmissionColor"), tv);
         Assert.NotEqual(Color.white, tv);
