@@ -352,7 +352,8 @@ public class Option : MonoBehaviour
         Player_Sound();
         if (_display)
         {
-            // The colour of the tab being opened becomes the target for the ui and Done fade.
+            // The colour of the tab being opened, at full alpha like ui and Done, becomes the target
+            // for their fade.
             c = Dis.color;
             D.SetActive(true);
             A.SetActive(false);
@@ -363,6 +364,7 @@ public class Option : MonoBehaviour
             A.SetActive(true);
             c = Au.color;
         }
+        c.a = 1;
         ChangeColor = true;
     }
     #endregion
