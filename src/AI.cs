@@ -114,9 +114,9 @@ public class AI : MonoBehaviour
 				{
 					if (this.Hp <= 0f && !this.Dead)
 					{
-						GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.Audio.gameObject, base.transform.position, Quaternion.identity, base.transform.parent);
-						gameObject.GetComponent<AudioSource>().Play();
-						UnityEngine.Object.Destroy(gameObject, 7f);
+						GameObject dead_audio = UnityEngine.Object.Instantiate(this.Audio, base.transform.position, Quaternion.identity, base.transform.parent);
+						dead_audio.GetComponent<AudioSource>().Play();
+						UnityEngine.Object.Destroy(dead_audio, 7f);
 						this.Dead_T.SetActive(true);
 						this.Dead = true;
 						if (!this.Key_Card)
@@ -193,7 +193,7 @@ public class AI : MonoBehaviour
 		if (this.Ani.GetInteger("Aim") == 0)
 		{
 			this.Nav.SetDestination(this.Pos);
-			if (base.transform.position.x >= this.Pos.x - 1.5f && base.transform.position.x <= this.Pos.x + 1.5f && base.transform.position.z >= this.Pos.z - 1.5f && base.transform.position.z <= this.Pos.z + 1.5f)
+			if (base.transform.position.x >= this.Pos.x - allowance && base.transform.position.x <= this.Pos.x + allowance && base.transform.position.z >= this.Pos.z - allowance && base.transform.position.z <= this.Pos.z + allowance)
 			{
 				this.Walk_Time = 0f;
 				// Patrolling guards cycle through EndPos, wrapping back to index 0.
@@ -254,18 +254,18 @@ public class AI : MonoBehaviour
 	private void RayCast()
 	{
 		// Every layer except CCTV_Glass is hit, so the glass does not block sight.
-		int num = 1 << LayerMask.NameToLayer("CCTV_Glass");
-		num = ~num;
+		int layerMask = 1 << LayerMask.NameToLayer("CCTV_Glass");
+		layerMask = ~layerMask;
 		for (int i = 0; i < this.EndPoint.Count; i++)
 		{
 			RaycastHit raycastHit;
 			// Only Sit 0 casts from Point_Pos; every guard that casts also uses Point_Pos_2, so a
 			// Sit 0 guard casts twice per direction.
-			if (this.Sit == 0 && Physics.Raycast(this.Point_Pos.position, this.EndPoint[i], out raycastHit, 400f, num) && raycastHit.collider != null)
+			if (this.Sit == 0 && Physics.Raycast(this.Point_Pos.position, this.EndPoint[i], out raycastHit, 400f, layerMask) && raycastHit.collider != null)
 			{
 				this.Find_Player(raycastHit);
 			}
-			if (Physics.Raycast(this.Point_Pos_2.position, this.EndPoint[i], out raycastHit, 400f, num) && raycastHit.collider != null)
+			if (Physics.Raycast(this.Point_Pos_2.position, this.EndPoint[i], out raycastHit, 400f, layerMask) && raycastHit.collider != null)
 			{
 				this.Find_Player(raycastHit);
 			}
@@ -315,10 +315,9 @@ public class AI : MonoBehaviour
 			// From 0.6 the guard snaps to face the player and retargets its walk at them.
 			if (this.count >= 0.6f)
 			{
-				Vector3 vector = Hit.transform.position - base.transform.position;
-				vector.Normalize();
-				Quaternion rotation = Quaternion.LookRotation(vector);
-				base.transform.rotation = rotation;
+				Vector3 direction = Hit.transform.position - base.transform.position;
+				direction.Normalize();
+				base.transform.rotation = Quaternion.LookRotation(direction);
 				this.Pos = Hit.transform.position;
 			}
 			if (this.count >= 1f)
@@ -340,10 +339,9 @@ public class AI : MonoBehaviour
 		// Objects tagged "Broke" draw the guard's gaze and path, the same way a seen player does.
 		if (Hit.transform.gameObject.tag == "Broke")
 		{
-			Vector3 vector2 = Hit.transform.position - base.transform.position;
-			vector2.Normalize();
-			Quaternion rotation2 = Quaternion.LookRotation(vector2);
-			base.transform.rotation = rotation2;
+			Vector3 direction = Hit.transform.position - base.transform.position;
+			direction.Normalize();
+			base.transform.rotation = Quaternion.LookRotation(direction);
 			this.Pos = Hit.transform.position;
 		}
 	}

@@ -69,7 +69,6 @@ namespace UnityEngine
         }
 
         public Transform transform => (Transform)Components[0];
-        public GameObject gameObject => this;
         public string tag { get { return Tag; } set { Tag = value; } }
         public bool CompareTag(string t) => Tag == t;
         public bool activeSelf => Active;
