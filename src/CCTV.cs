@@ -143,9 +143,9 @@ public class CCTV : MonoBehaviour
 			for (int i = 0; i < this.EndPoint.Length; i++)
 			{
 				RaycastHit raycastHit;
-				int num = 1 << LayerMask.NameToLayer("CCTV_Glass");
-				num = ~num;
-				if (Physics.Raycast(this.Light_Offset.position, this.EndPoint[i], out raycastHit, 100f, num) && raycastHit.collider != null)
+				int layerMask = 1 << LayerMask.NameToLayer("CCTV_Glass");
+				layerMask = ~layerMask;
+				if (Physics.Raycast(this.Light_Offset.position, this.EndPoint[i], out raycastHit, 100f, layerMask) && raycastHit.collider != null)
 				{
 					this.Find_Player(raycastHit);
 				}
