@@ -26,7 +26,7 @@ public class Intro : MonoBehaviour
         if(I.fillAmount >= 1 || Done){
             if(!Done){
                 // Stops the intro animation the first time only.
-                GetComponent<Animator>().enabled = !true;
+                GetComponent<Animator>().enabled = false;
                 Done = true;
             }
             Panel.color = new Color(Panel.color.r, Panel.color.g, Panel.color.b, Mathf.MoveTowards(Panel.color.a,1,0.01f));
