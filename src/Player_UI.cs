@@ -150,11 +150,9 @@ public class Player_UI : MonoBehaviour
             }
             Text Hp_Tex = Low.transform.GetChild(3).GetComponent<Text>();
             Text Number = Low.transform.GetChild(2).GetComponent<Text>();
-            Color Color;
             // Both images, the number and the text all share the same alpha in one color.
-            Color = Low.transform.GetChild(1).GetComponent<Image>().color = Low.transform.GetChild(0).GetComponent<Image>().color = Z;
-            Color = Number.color = Color;
-            Color = Hp_Tex.color = Color;
+            Low.transform.GetChild(1).GetComponent<Image>().color = Low.transform.GetChild(0).GetComponent<Image>().color = Z;
+            Hp_Tex.color = Number.color = Z;
             if(Low.transform.GetChild(Low.transform.childCount-1).GetComponent<Text>().color.a <0 || Low.transform.GetChild(Low.transform.childCount-1).GetComponent<Text>().color.a >0.5f){
                     Low_Change = !Low_Change;
             }
@@ -166,10 +164,8 @@ public class Player_UI : MonoBehaviour
                 Z.a -= 0.008f;
                 Text Hp_Tex = Low.transform.GetChild(3).GetComponent<Text>();
                 Text Number = Low.transform.GetChild(2).GetComponent<Text>();
-                Color Color;
-                Color = Low.transform.GetChild(1).GetComponent<Image>().color = Low.transform.GetChild(0).GetComponent<Image>().color = Z;
-                Color = Number.color = Color;
-                Color = Hp_Tex.color = Color;
+                Low.transform.GetChild(1).GetComponent<Image>().color = Low.transform.GetChild(0).GetComponent<Image>().color = Z;
+                Hp_Tex.color = Number.color = Z;
             }
         }
         // A hit flashes the image to full alpha while spinning it 4.5 degrees per frame, then
