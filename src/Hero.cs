@@ -113,7 +113,7 @@ public class Hero : MonoBehaviour
           Jump();
           WheelRotation();
           Show_Press();
-          Sound_Effecet();
+          Sound_Effect();
         }
         R.MoveRotation(Quaternion.Euler(0, transform.eulerAngles.y + Mouse_X, 0));
       }
@@ -139,7 +139,7 @@ public class Hero : MonoBehaviour
     }
   }
 
-  void Sound_Effecet()
+  void Sound_Effect()
   {
     if (NotMove())
     {
